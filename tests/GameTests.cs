@@ -145,7 +145,7 @@ public class GameTests
     {
         Start("Prototype_1");
         Assert.Equal(4, Velocity("Enemy").x, 3);
-        Play("collide Enemy Wall", "collide Enemy Wall");
+        Play("collide Enemy Wall", "collide Enemy Wall", "");
         Assert.Equal(-4, Velocity("Enemy").x, 3);
         Load("Prototype_1");
         Transform("Enemy").position = new Vector2(-5, 2);
