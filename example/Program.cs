@@ -96,7 +96,7 @@ public static class Program
         return o;
     }
 
-    // The prefabs, then the scene's objects at placeholder positions.
+    // The prefabs, kept out of the scene, then its objects at placeholder positions.
     static void Build(string scene)
     {
         GameObject coin = Make("Coin");
