@@ -206,8 +206,6 @@ public struct Vector3
 public struct Quaternion
 {
     public static Quaternion identity;
-
-    public static Quaternion Euler(float x, float y, float z) => identity;
 }
 
 public class WaitForSeconds

@@ -26,12 +26,12 @@ public class CoinScript : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D collision) {
         if(collision.tag == "Player") {
             gameController.IncrementScore();
-            Instantiate(coin, new Vector2(Random.Range(-7, 8), Random.Range(4, -5)), Quaternion.Euler(0f, 0f, 0f));
+            Instantiate(coin, new Vector2(Random.Range(-7, 8), Random.Range(4, -5)), Quaternion.identity);
             AudioSource.PlayClipAtPoint(pop, Camera.main.transform.position);
             Destroy(gameObject);
         }
         else if(collision.tag != "Enemy" && collision.tag != "Untagged") {
-            Instantiate(coin, new Vector2(Random.Range(-7, 8), Random.Range(4, -5)), Quaternion.Euler(0f, 0f, 0f));
+            Instantiate(coin, new Vector2(Random.Range(-7, 8), Random.Range(4, -5)), Quaternion.identity);
             Destroy(gameObject);
         }
     
