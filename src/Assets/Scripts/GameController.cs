@@ -56,7 +56,7 @@ public class GameController : MonoBehaviour
         for (int i = 5; i >= 0; i--)
         {
             // Display the time left
-            shieldTimer.text =  string.Empty + i;
+            shieldTimer.text = i.ToString();
             yield return new WaitForSeconds(1);
         }
     }
