@@ -66,7 +66,6 @@ public class GameController : MonoBehaviour
         while(true)
         {
             Debug.Log("GhostSpawner");
-            int coinchance = UnityEngine.Random.Range(1,2);
 
         float xValue;
         if(UnityEngine.Random.Range(1,3) == 1)
