@@ -16,8 +16,7 @@ public class Ghost : MonoBehaviour
     {
         if(player){
             Vector3 direction = player.transform.position - this.gameObject.transform.position;
-            Vector3 patrolTargetDirVector = direction.normalized;
-            transform.position += patrolTargetDirVector * speed * Time.deltaTime;
+            transform.position += direction.normalized * speed * Time.deltaTime;
         }
     }
 
