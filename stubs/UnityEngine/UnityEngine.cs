@@ -48,8 +48,6 @@ public class GameObject
         Engine.objects.Add(this);
     }
 
-    public GameObject gameObject => this;
-
     public T AddComponent<T>() where T : Component, new()
     {
         T component = new T { gameObject = this };

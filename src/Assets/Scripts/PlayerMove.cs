@@ -45,7 +45,7 @@ public class PlayerMove : MonoBehaviour
         if(Input.GetKeyDown(KeyCode.E) && canShield) {
             if(SceneManager.GetActiveScene().name != "Prototype_1") {
                 GameObject ball = Instantiate(energyBall);
-            ball.gameObject.transform.position = gameObject.transform.position;
+            ball.transform.position = gameObject.transform.position;
             ball.transform.parent = gameObject.transform;
             Destroy(ball, 2);
             useTime = Time.time;
